@@ -40,6 +40,7 @@ public class Levels : MonoBehaviour
         AdManager.LoadAd();
 
         SoundListner = FindObjectOfType<AudioListener>();
+        SoundListner.enabled = PlayerPrefs.GetInt("Sound") == 1;
 
         Player = GameObject.FindWithTag("Player").GetComponent<Transform>();
 
@@ -123,8 +124,7 @@ public class Levels : MonoBehaviour
             TxtTimer.text = string.Format("{0:00}:{1:00}", min, sec);
 
         }
-        // The LF flag makes this block run only once per failure. AdShown stops a second
-        // interstitial if completion already showed one.
+        // The LF flag makes this block run only once per failure.
         if (Timer < 0 && LF == false)
         {
             LF = true;
@@ -237,6 +237,7 @@ public class Levels : MonoBehaviour
             int sec = (totalSeconds % 6000) / 100;
 
             LCDialog.SetActive(true);
+            Time.timeScale = 0;
             // Clearing LC here ends the per-frame completion block in Update.
             LC = false;
         }

@@ -45,11 +45,11 @@ public class MainMenu : MonoBehaviour
         }
         if (!PlayerPrefs.HasKey("Truck2Lock"))
         {
-            PlayerPrefs.SetInt("Truck2", 1);
+            PlayerPrefs.SetInt("Truck2Lock", 1);
         }
         if (!PlayerPrefs.HasKey("Truck3Lock"))
         {
-            PlayerPrefs.SetInt("Truck3", 1);
+            PlayerPrefs.SetInt("Truck3Lock", 1);
         }
         Debug.Log("LevelLock " + PlayerPrefs.GetInt("LevelLock"));
         // Index 0 is skipped, so the first level can never be locked. A button at index i is
