@@ -35,5 +35,9 @@ public class SoundManager : MonoBehaviour
         {
             source.volume = 0.5f;
         }
+        else
+        {
+            source.volume = 1f;
+        }
     }
 }
