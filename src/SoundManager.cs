@@ -7,15 +7,15 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class SoundManager : MonoBehaviour
 {
-    private static SoundManager _Instnace;
+    private static SoundManager _Instance;
 
     AudioSource source;
 
     private void Awake()
     {
-        if (!_Instnace)
+        if (!_Instance)
         {
-            _Instnace = this;
+            _Instance = this;
         }
         else
         {
