@@ -231,11 +231,6 @@ public class Levels : MonoBehaviour
         yield return new WaitForSeconds(2f);
         if (LC == true)
         {
-            int totalSeconds = (int)(Timer * 100);
-
-            int min = totalSeconds / 6000;
-            int sec = (totalSeconds % 6000) / 100;
-
             LCDialog.SetActive(true);
             Time.timeScale = 0;
             // Clearing LC here ends the per-frame completion block in Update.
