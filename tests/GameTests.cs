@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// One test a job of the game, played through the host's scenes. The engine state is static, so the
+/// Tests of each game feature, played through the host's scenes. The engine state is static, so the
 /// tests of this one class run one at a time, each from a fresh menu with prefs cleared.
 /// </summary>
 public class GameTests
